@@ -27,7 +27,7 @@ namespace WarmStartCompanion
 				}
 			}
 
-			Type bundle = (Type)((fixes != null) ? fixes.GetType("KSPCommunityFixes.Performance.ExpansionBundlePreload", false) : null);
+			Type bundle = (fixes != null) ? fixes.GetType("KSPCommunityFixes.Performance.ExpansionBundlePreload", false) : null;
 
 			// The check takes one by-ref string, its out reason.
 			Type[] signature = new Type[] { typeof(string).MakeByRefType() };
